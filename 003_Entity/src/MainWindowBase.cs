@@ -1,9 +1,6 @@
 using Microsoft.Surface.Presentation.Controls;
 using System.Security.Cryptography;
 using System.Windows.Media.Animation;
-using Microsoft.Surface;
-using Microsoft.Surface.Presentation;
-using Microsoft.Surface.Presentation.Input;
 
 namespace Entity
 {
