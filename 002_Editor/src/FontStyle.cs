@@ -20,6 +20,20 @@ namespace Editor
     }
 
     /// <summary>
+    /// Font settings in WPF terms, as read from and written to a text box. Family and TDC stay
+    /// null until set.
+    /// </summary>
+    public class WpfFontStyle
+    {
+        public System.Windows.Media.FontFamily Family { get; set; } = null;
+        public double Size { get; set; } = default;
+        public System.Windows.FontStyle Style { get; set; } = default;
+        public System.Windows.FontWeight Weight { get; set; } = default;
+        public System.Windows.Media.Color FontColor { get; set; } = default;
+        public TextDecorationCollection TDC { get; set; } = null;
+    }
+
+    /// <summary>
     /// Converts font settings between the font dialog (System.Drawing) and WPF text boxes in both
     /// directions.
     /// </summary>
