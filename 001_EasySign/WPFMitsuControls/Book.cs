@@ -272,6 +272,11 @@ namespace WPFMitsuControls
                 bool shown = i == 2 * currentSheetIndex - 1 || i == 2 * currentSheetIndex;
                 ((UIElement)Items[i]).Visibility = shown ? Visibility.Visible : Visibility.Collapsed;
             }
+            // Every page carries its number, however it is reached (a turn, a jump, an export).
+            for (int sheet = 1; sheet <= Items.Count / 2; sheet++)
+            {
+                PageNum(sheet);
+            }
         }
 
         /// <summary>
