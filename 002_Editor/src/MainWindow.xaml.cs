@@ -303,7 +303,7 @@ namespace Editor
                                 // This is a substring match, so any file whose name contains one
                                 // of these, such as EasySign.exe.config, is copied as well. Only
                                 // these files from the startup folder go with the player.
-                                if (Path.GetFileName(fileName).Contains("adencrp.oss") || Path.GetFileName(fileName).Contains("EasySign.exe") || Path.GetFileName(fileName).Contains("IIPSDK.dll") || Path.GetFileName(fileName).Contains("WPFMitsuControls.DLL") || Path.GetFileName(fileName).Contains("WPFMitsuControls.dll") || Path.GetFileName(fileName).Contains("itextsharp.DLL"))
+                                if (Path.GetFileName(fileName).Contains("adencrp.oss") || Path.GetFileName(fileName).Contains("EasySign.exe") || Path.GetFileName(fileName).Contains("IIPSDK.dll") || Path.GetFileName(fileName).Contains("WPFMitsuControls.DLL") || Path.GetFileName(fileName).Contains("WPFMitsuControls.dll") || Path.GetFileName(fileName).Contains("iTextSharp.LGPLv2.Core.dll") || Path.GetFileName(fileName).Contains("BouncyCastle.Cryptography.dll"))
                                 {
                                     File.Copy(fileName, AppPath + "\\" + Path.GetFileName(fileName), true); 
                                 }
@@ -334,7 +334,7 @@ namespace Editor
                         Directory.CreateDirectory(AppPath);
                         foreach (string fileName in Directory.GetFiles(System.Windows.Forms.Application.StartupPath))
                         {
-                            if (Path.GetFileName(fileName).Contains("adencrp.oss") || Path.GetFileName(fileName).Contains("EasySign.exe") || Path.GetFileName(fileName).Contains("IIPSDK.dll") || Path.GetFileName(fileName).Contains("WPFMitsuControls.DLL") || Path.GetFileName(fileName).Contains("WPFMitsuControls.dll") || Path.GetFileName(fileName).Contains("itextsharp.DLL"))
+                            if (Path.GetFileName(fileName).Contains("adencrp.oss") || Path.GetFileName(fileName).Contains("EasySign.exe") || Path.GetFileName(fileName).Contains("IIPSDK.dll") || Path.GetFileName(fileName).Contains("WPFMitsuControls.DLL") || Path.GetFileName(fileName).Contains("WPFMitsuControls.dll") || Path.GetFileName(fileName).Contains("iTextSharp.LGPLv2.Core.dll") || Path.GetFileName(fileName).Contains("BouncyCastle.Cryptography.dll"))
                             {
                                 File.Copy(fileName, AppPath + "\\" + Path.GetFileName(fileName), true); 
                             }
