@@ -104,13 +104,9 @@ namespace WPFMitsuControls
         /// </summary>
         public void PageNum(int sheet)
         {
-            foreach (int number in new[] { 2 * sheet - 1, 2 * sheet })
+            foreach (int number in SheetPageNumbers(sheet))
             {
-                UCXaml page = GetPage(number) as UCXaml;
-                if (page != null)
-                {
-                    page.pageNum.Content = number;
-                }
+                ((UCXaml)Items[number]).pageNum.Content = number;
             }
         }
 
@@ -135,7 +131,7 @@ namespace WPFMitsuControls
         /// </summary>
         public void SaveLast()
         {
-            foreach (int number in SheetPageNumbers())
+            foreach (int number in SheetPageNumbers(currentSheetIndex))
             {
                 using (FileStream fs = new FileStream(Folder("Strokes") + "\\" + number + ".isf", FileMode.Create))
                 {
@@ -217,7 +213,7 @@ namespace WPFMitsuControls
         /// </summary>
         public void deleteImage()
         {
-            foreach (int number in SheetPageNumbers())
+            foreach (int number in SheetPageNumbers(currentSheetIndex))
             {
                 RemovePhotos((UCXaml)Items[number]);
                 File.Delete(Folder("Avatar") + "\\" + number + ".jpg");
@@ -280,11 +276,11 @@ namespace WPFMitsuControls
         }
 
         /// <summary>
-        /// The numbers of the current sheet's pages (the cover is not one).
+        /// The numbers of the sheet's pages that exist (the cover is not one).
         /// </summary>
-        private IEnumerable<int> SheetPageNumbers()
+        private IEnumerable<int> SheetPageNumbers(int sheet)
         {
-            return new[] { 2 * currentSheetIndex - 1, 2 * currentSheetIndex }.Where(n => GetPage(n) is UCXaml);
+            return new[] { 2 * sheet - 1, 2 * sheet }.Where(n => GetPage(n) is UCXaml);
         }
 
         private static void RemovePhotos(UCXaml page)
