@@ -101,13 +101,13 @@ namespace Entity
             // index must be in 0..size.Count-1, and each size must fit in an Int32 or
             // Convert.ToInt32 throws.
             byteLong = new byte[Convert.ToInt32(size[index])];
-            fs.Position = Convert.ToInt32(all);
+            fs.Position = all;
             fs.Read(byteLong, 0, Convert.ToInt32(size[index]));
 
             fs.Flush();
             fs.Dispose();
             fs.Close();
-            FileStream fs3 = new FileStream(dstPath, FileMode.OpenOrCreate);
+            FileStream fs3 = new FileStream(dstPath, FileMode.Create);
             fs3.Write(byteLong, 0, byteLong.Length);
             fs3.Flush();
             fs3.Dispose();
@@ -139,7 +139,7 @@ namespace Entity
             fs.Close();
             try
             {
-                FileStream fs2 = new FileStream(dstPath, FileMode.OpenOrCreate);
+                FileStream fs2 = new FileStream(dstPath, FileMode.Create);
                 fs2.Write(byteLong, 0, byteLong.Length);
                 fs2.Flush();
                 fs2.Dispose();

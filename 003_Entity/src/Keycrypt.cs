@@ -120,23 +120,30 @@ namespace Entity
                 System.IO.DirectoryInfo fileDirectory = new System.IO.DirectoryInfo(path);
                 foreach (FileInfo files in fileDirectory.GetFiles("*.xml", SearchOption.AllDirectories))
                 {
-                    if (PathJudge.Judge(files.Name) == 3)
+                    // A file that fails, such as one already encrypted, is skipped so the
+                    // rest are still encrypted.
+                    try
                     {
-                        byte[] bb = System.Text.Encoding.Unicode.GetBytes("KEY_HERE");     // 16bytes    128bits
+                        if (PathJudge.Judge(files.Name) == 3)
+                        {
+                            byte[] bb = System.Text.Encoding.Unicode.GetBytes("KEY_HERE");     // 16bytes    128bits
 
-                        // The key is set again for each file because Key.Clear below runs after
-                        // every file.
-                        Key.Key = bb;
+                            // The key is set again for each file because Key.Clear below runs after
+                            // every file.
+                            Key.Key = bb;
 
-                        XmlDocument doc = new XmlDocument();
-                        doc.XmlResolver = null;
-                        doc.PreserveWhitespace = true;
-                        doc.Load(files.FullName);          // 指定config文件
-                        Keycrypt crypt = new Keycrypt();
-                        crypt.Encrypt(doc, "BasePageEntity", Key);            // 用密钥进行加密     
-                        if (Key != null)
-                            Key.Clear();
-                        doc.Save(files.FullName);          // 保存文件     
+                            XmlDocument doc = new XmlDocument();
+                            doc.XmlResolver = null;
+                            doc.PreserveWhitespace = true;
+                            doc.Load(files.FullName);          // 指定config文件
+                            Keycrypt crypt = new Keycrypt();
+                            crypt.Encrypt(doc, "BasePageEntity", Key);            // 用密钥进行加密     
+                            if (Key != null)
+                                Key.Clear();
+                            doc.Save(files.FullName);          // 保存文件     
+                        }
+                    }
+                    catch (Exception) {
                     }
                 }
             }

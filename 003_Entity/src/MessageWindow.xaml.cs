@@ -41,9 +41,9 @@ namespace Entity
         public static ChooseType Show(MessageWindowType Type, string mMessage)
         {
             MessageWindow mw = new MessageWindow(Type, mMessage);
+            // Closing the window without a button leaves Cancel, not the previous dialog's choice.
+            choose_type = ChooseType.Cancel;
             mw.ShowDialog();
-            // choose_type is not reset here; closing the window without a button returns the
-            // previous dialog's choice.
             return choose_type;
         }
 

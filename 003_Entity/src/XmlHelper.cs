@@ -12,15 +12,17 @@ namespace Entity
         {
             try
             {
-                // The stream must be seekable; it is rewound to 0 and closed only on success.
+                // The stream must be seekable; it is rewound to 0 and closed whether or not it
+                // holds a T.
                 ms.Position = 0;
                 XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
                 Object result = xmlSerializer.Deserialize(ms);
                 ms.Close();
                 return (T)result;
             }
-            catch(XmlException)
+            catch(InvalidOperationException)
             {
+                ms.Close();
                 return default(T);
             }
         }
@@ -49,12 +51,12 @@ namespace Entity
         {
             try
             {
-                // fs is left open. An XmlException is shown in a modal WPF dialog, so call this on
-                // the UI thread.
+                // fs is left open. A failure is shown in a modal WPF dialog, so call this on the
+                // UI thread.
                 XmlSerializer xmlSerializer = new XmlSerializer(o.GetType());
                 xmlSerializer.Serialize(fs, o);
             }
-            catch (XmlException e)
+            catch (InvalidOperationException e)
             {
                 MessageWindow.Show(e.Message);
                 LogServise.WriteError(e);
@@ -70,11 +72,12 @@ namespace Entity
                 XmlSerializer xmlSerializer = new XmlSerializer(o.GetType());
                 // FileMode.Create truncates an existing file; FileShare.Read lets others read it
                 // while it is written.
-                Stream fs = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.Read);
-                xmlSerializer.Serialize(fs, o);
-                fs.Close();
+                using (Stream fs = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.Read))
+                {
+                    xmlSerializer.Serialize(fs, o);
+                }
             }
-            catch (XmlException e)
+            catch (InvalidOperationException e)
             {
                 MessageWindow.Show(e.Message);
                 LogServise.WriteError(e);

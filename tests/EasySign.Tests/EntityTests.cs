@@ -43,6 +43,13 @@ namespace EasySign.Tests
             }
             Assert.Equal(Page, File.ReadAllText(other));
 
+            // A page added later is encrypted on the next run, past the configs already encrypted.
+            Directory.CreateDirectory(Path.Combine(dir, "p2"));
+            string added = Path.Combine(dir, "p2", "newconfig.xml");
+            File.WriteAllText(added, Page);
+            Keycrypt.jiami();
+            Assert.DoesNotContain("Guest list", File.ReadAllText(added));
+
             Directory.SetCurrentDirectory(dir);
             new Keycrypt().jiemi1(second);
             Assert.Contains("<BasePageEntity><Name>Guest list</Name></BasePageEntity>", File.ReadAllText(Path.Combine(dir, "tempfile.xml")));
@@ -63,7 +70,7 @@ namespace EasySign.Tests
         }
 
         [Fact]
-        public void XmlHelper_Deserialize_reads_a_saved_ProjectFile_and_gives_null_for_a_missing_file()
+        public void XmlHelper_Deserialize_reads_a_saved_ProjectFile_and_gives_null_for_a_missing_file_or_broken_XML()
         {
             ProjectFile project = new ProjectFile();
             BasePage page = new BasePage();
@@ -85,6 +92,7 @@ namespace EasySign.Tests
             Assert.Equal(2, read.subPage[0].index);
             Assert.Equal("p1\\a.jpg", read.subPage[0].listResource[0].path);
             Assert.Null(XmlHelper.Deserialize<ProjectFile>(file + ".missing"));
+            Assert.Null(XmlHelper.Deserialize<ProjectFile>(new MemoryStream(System.Text.Encoding.UTF8.GetBytes("<ProjectFile><subPage>"))));
         }
 
         [Fact]
