@@ -48,7 +48,8 @@ namespace Editor
             if (_wpfFont != null)
             {
                 win32FontStyle.Family = new System.Drawing.FontFamily(_wpfFont.Family.Source);
-                win32FontStyle.Size = (float)_wpfFont.Size;
+                // The dialog measures in points (1/72 inch), WPF in 1/96 inch.
+                win32FontStyle.Size = (float)(_wpfFont.Size * 72 / 96);
                 win32FontStyle.FontColor = System.Drawing.Color.FromArgb(
                     _wpfFont.FontColor.A,
                     _wpfFont.FontColor.R,
@@ -109,7 +110,7 @@ namespace Editor
                     _win32Font.FontColor.G, 
                     _win32Font.FontColor.B
                     );
-                wpfFontStyle.Size = _win32Font.Size;
+                wpfFontStyle.Size = _win32Font.Size * 96 / 72;
 
                 if ((_win32Font.Style & System.Drawing.FontStyle.Italic) == System.Drawing.FontStyle.Italic)
                 {

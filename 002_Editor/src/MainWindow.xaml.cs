@@ -111,7 +111,7 @@ namespace Editor
                     // lParam holds the screen point: x in the low 16 bits, y in the high 16 bits.
                     // Casting each half to short keeps negative coordinates, which occur on
                     // monitors left of or above the primary one.
-                    int val = lParam.ToInt32();
+                    int val = unchecked((int)lParam.ToInt64());
                     pt.X = (double)((short)(val & 0xFFFF));
                     pt.Y = (double)((short)(val >> 16));
                     // The hit test needs the point in window coordinates, so the screen point is
