@@ -181,11 +181,12 @@ namespace EasySign {
                             FormImage.SaveAvatar(img,path+"\\"+Convert.ToString(myBook.CurrentSheetIndex*2-1)+".jpg");
                         }                       
                     }
-                }catch {
+                }catch (Exception ex) {
                     real.Window_Closed();
                     isOpenVedio = false;
                     real.Close();
                     real = null;
+                    MessageBox.Show(ex.Message);
                 }
                 
             }
@@ -551,6 +552,8 @@ namespace EasySign {
             System.Windows.Controls.Image img = new System.Windows.Controls.Image();
             img.Source = new1;
             DeleteObject(ipBmp);//释放掉这个位图句柄【因为GDI编程的时候用的这个句柄】
+            gg.Dispose();
+            bmp.Dispose();
             PrintDialog pd = new PrintDialog();
             if (pd.ShowDialog()==true) {                               
                 try {                   
@@ -568,11 +571,12 @@ namespace EasySign {
                     IDocumentPaginatorSource idp = doc;                
                     //把doc传给打印机打印输出               
                     pd.PrintDocument(idp.DocumentPaginator, DateTime.Now.ToString("yyMMdd-hhmmss"));
-                }catch {
+                }catch (Exception ex) {
+                    MessageBox.Show(ex.Message);
                 }                
             }
             // Controls and page numbers come back whether the dialog was cancelled or printing
-            // failed, because print errors are swallowed above.
+            // failed, because print errors are caught above.
             for (int i = 0; i < mainGrid.Children.Count; i++) {
                 mainGrid.Children[i].Visibility = Visibility.Visible;
             }
@@ -621,11 +625,9 @@ namespace EasySign {
         private void giftTimer_Tick(object sender,EventArgs e) {
             try {
                 bool index_all = false;
-                // Random.Next excludes its upper bound, so a pick falls in
-                // drawingStartPage..drawingEndPage-1. With fewer than four stroke files the end is
-                // at most 1, the range is empty or inverted, and the exception is swallowed below,
-                // so ticks change nothing.
-                int index = ran.Next(this.drawingStartPage, this.drawingEndPage);
+                // Random.Next excludes its upper bound, so one is added and a pick falls in
+                // drawingStartPage..drawingEndPage, the last signed sheet included.
+                int index = ran.Next(this.drawingStartPage, this.drawingEndPage + 1);
                 foreach (Int32 itemInd in AlreadyWin) {
                     if (itemInd==index) {
                         index_all = true;
