@@ -60,17 +60,16 @@ namespace Entity
             byte[] headbyte = new byte[headLength];
             fs.Read(headbyte, 0, Convert.ToInt32(headLength));
             Stream ms = new MemoryStream(headbyte);
-            BinaryFormatter xff = new BinaryFormatter();
+            BinaryFormatter binFormat = new BinaryFormatter();
             // The binder limits deserialization to this class and its two list types; any other
             // type named in the header throws.
-            xff.Binder = new FilesInfoBinder();
-            object cpoint2 = xff.Deserialize(ms);
+            binFormat.Binder = new FilesInfoBinder();
+            CVT_FilesInfo cfiles = binFormat.Deserialize(ms) as CVT_FilesInfo;
 
             fs.Flush();
             fs.Dispose();
             fs.Close();
 
-            CVT_FilesInfo cfiles = cpoint2 as CVT_FilesInfo;
             // Keep the archive path so getFile can reopen it later.
             cfiles.srcName = srcPath;
 
@@ -127,10 +126,9 @@ namespace Entity
             byte[] headbyte = new byte[headLength];
             fs.Read(headbyte, 0, Convert.ToInt32(headLength));
             Stream ms = new MemoryStream(headbyte);
-            BinaryFormatter xff = new BinaryFormatter();
-            xff.Binder = new FilesInfoBinder();
-            object cpoint2 = xff.Deserialize(ms);
-            CVT_FilesInfo cfiles = cpoint2 as CVT_FilesInfo;
+            BinaryFormatter binFormat = new BinaryFormatter();
+            binFormat.Binder = new FilesInfoBinder();
+            CVT_FilesInfo cfiles = binFormat.Deserialize(ms) as CVT_FilesInfo;
 
             byteLong = new byte[Convert.ToInt32(cfiles.size[0])];
             fs.Read(byteLong, 0, Convert.ToInt32(cfiles.size[0]));
@@ -162,10 +160,9 @@ namespace Entity
             byte[] headbyte = new byte[headLength];
             fs.Read(headbyte, 0, Convert.ToInt32(headLength));
             Stream ms = new MemoryStream(headbyte);
-            BinaryFormatter xff = new BinaryFormatter();
-            xff.Binder = new FilesInfoBinder();
-            object cpoint2 = xff.Deserialize(ms);
-            CVT_FilesInfo cfiles = cpoint2 as CVT_FilesInfo;
+            BinaryFormatter binFormat = new BinaryFormatter();
+            binFormat.Binder = new FilesInfoBinder();
+            CVT_FilesInfo cfiles = binFormat.Deserialize(ms) as CVT_FilesInfo;
 
             byteLong = new byte[Convert.ToInt32(cfiles.size[0])];
             fs.Read(byteLong, 0, Convert.ToInt32(cfiles.size[0]));
@@ -192,10 +189,9 @@ namespace Entity
             byte[] headbyte = new byte[headLength];
             fs.Read(headbyte, 0, Convert.ToInt32(headLength));
             Stream ms = new MemoryStream(headbyte);
-            BinaryFormatter xff = new BinaryFormatter();
-            xff.Binder = new FilesInfoBinder();
-            object cpoint2 = xff.Deserialize(ms);
-            CVT_FilesInfo cfiles = cpoint2 as CVT_FilesInfo;
+            BinaryFormatter binFormat = new BinaryFormatter();
+            binFormat.Binder = new FilesInfoBinder();
+            CVT_FilesInfo cfiles = binFormat.Deserialize(ms) as CVT_FilesInfo;
 
             for (int i = 0; i < cfiles.size.Count; i++)
             {
@@ -258,7 +254,7 @@ namespace Entity
             MemoryStream memStream = new MemoryStream();
             BinaryFormatter binFormat = new BinaryFormatter();
             binFormat.Serialize(memStream, cfiles);
-            byte[] cfilesByte0 = memStream.ToArray();
+            byte[] headbyte = memStream.ToArray();
             memStream.Flush();
             memStream.Dispose();
             memStream.Close();
@@ -270,9 +266,9 @@ namespace Entity
             fs = new FileStream(dstPath, FileMode.Create, FileAccess.Write);
 
             // Written as Int64 to match the 8-byte read in GetFilesInfo and getFile.
-            longByte = BitConverter.GetBytes(Convert.ToInt64(cfilesByte0.Length));
+            longByte = BitConverter.GetBytes(Convert.ToInt64(headbyte.Length));
             fs.Write(longByte, 0, 8);   // 保存头文件的大小
-            fs.Write(cfilesByte0, 0, cfilesByte0.Length);   // 保存头文件
+            fs.Write(headbyte, 0, headbyte.Length);   // 保存头文件
 
             FileStream fsT;
             byte[] temp;

@@ -16,41 +16,41 @@ namespace Entity
         public void Encrypt(XmlDocument Doc, string ElementName, SymmetricAlgorithm Key)
         {
             // Only the first element with this tag is encrypted.
-            XmlElement EEDE = Doc.GetElementsByTagName(ElementName)[0] as XmlElement;
+            XmlElement elementToEncrypt = Doc.GetElementsByTagName(ElementName)[0] as XmlElement;
             EncryptedXml exml = new EncryptedXml();
 
             // false encrypts the whole element, tags included; ReplaceElement below must use the
             // same flag.
-            byte[] ed = exml.EncryptData(EEDE, Key, false);
+            byte[] ed = exml.EncryptData(elementToEncrypt, Key, false);
 
             EncryptedData data = new EncryptedData();
 
             data.Type = EncryptedXml.XmlEncElementUrl;
 
-            string EMurl = null;
+            string encryptionMethodUrl = null;
 
-            // The method URL must match the key type; a Rijndael key of another size leaves EMurl
-            // null.
+            // The method URL must match the key type; a Rijndael key of another size leaves the
+            // URL null.
             if (Key is TripleDES)
-                EMurl = EncryptedXml.XmlEncTripleDESUrl;
+                encryptionMethodUrl = EncryptedXml.XmlEncTripleDESUrl;
             else if (Key is DES)
-                EMurl = EncryptedXml.XmlEncDESUrl;
+                encryptionMethodUrl = EncryptedXml.XmlEncDESUrl;
             if (Key is Rijndael)
                 switch (Key.KeySize)
                 {
-                    case 128: EMurl = EncryptedXml.XmlEncAES128Url;
+                    case 128: encryptionMethodUrl = EncryptedXml.XmlEncAES128Url;
                         break;
-                    case 192: EMurl = EncryptedXml.XmlEncAES192Url;
+                    case 192: encryptionMethodUrl = EncryptedXml.XmlEncAES192Url;
                         break;
-                    case 256: EMurl = EncryptedXml.XmlEncAES256Url;
+                    case 256: encryptionMethodUrl = EncryptedXml.XmlEncAES256Url;
                         break;
                 }
 
-            data.EncryptionMethod = new EncryptionMethod(EMurl);
+            data.EncryptionMethod = new EncryptionMethod(encryptionMethodUrl);
 
             data.CipherData.CipherValue = ed;
 
-            EncryptedXml.ReplaceElement(EEDE,data,false);
+            EncryptedXml.ReplaceElement(elementToEncrypt,data,false);
         }
 
 
@@ -60,16 +60,16 @@ namespace Entity
             {
                 // Only the first EncryptedData element is decrypted; any failure leaves the
                 // document as it was.
-                XmlElement EM = Doc.GetElementsByTagName("EncryptedData")[0] as XmlElement;
+                XmlElement encryptedElement = Doc.GetElementsByTagName("EncryptedData")[0] as XmlElement;
 
                 EncryptedData data = new EncryptedData();
-                data.LoadXml(EM);
+                data.LoadXml(encryptedElement);
 
                 EncryptedXml exml = new EncryptedXml();
 
                 byte[] rgbOutput = exml.DecryptData(data, Alg);
 
-                exml.ReplaceData(EM, rgbOutput);
+                exml.ReplaceData(encryptedElement, rgbOutput);
             }
             catch { 
             }
