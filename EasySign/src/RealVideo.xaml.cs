@@ -10,7 +10,7 @@ namespace EasySign
 {
     public partial class RealVideo : Window
     {
-        public static readonly DependencyProperty NumberProperty =
+        public static readonly DependencyProperty StrCountNumberProperty =
             DependencyProperty.Register("StrCountNumber", typeof(string), typeof(RealVideo), new PropertyMetadata(null));
 
         public CapPlayer player;
@@ -18,8 +18,8 @@ namespace EasySign
 
         public string StrCountNumber
         {
-            get { return (string)GetValue(NumberProperty); }
-            set { SetValue(NumberProperty, value); }
+            get { return (string)GetValue(StrCountNumberProperty); }
+            set { SetValue(StrCountNumberProperty, value); }
         }
 
         public RealVideo(Window1 mainWindow)
@@ -33,7 +33,7 @@ namespace EasySign
             {
                 canOpen = true;
             }
-            video1();
+            openVideo();
         }
 
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
@@ -108,7 +108,7 @@ namespace EasySign
             }
         }
 
-        private void video1()
+        private void openVideo()
         {
             if (canOpen)
             {

@@ -74,7 +74,7 @@ namespace EasySign {
                 }
                 Resources.MergedDictionaries.Add(dic);
             }
-            if (System.IO.Directory.Exists(Forms.Application.StartupPath + "\\Strokes")) {
+            if (System.IO.Directory.Exists(StrokesPath)) {
                 myBook.ReadStrokes();                
             }
             if (System.IO.Directory.Exists(Forms.Application.StartupPath + "\\Avatar")) {             
@@ -426,8 +426,8 @@ namespace EasySign {
         }
         private int getLastSheetIndex() {
             try {
-                ReadConfig oo = new ReadConfig();
-                String pagenum = oo.readXml("PageNum");
+                ReadConfig readXml = new ReadConfig();
+                String pagenum = readXml.readXml("PageNum");
                 return Convert.ToInt32(pagenum);
             }
             catch {
@@ -445,7 +445,7 @@ namespace EasySign {
             myBook.SaveLast();
             // A label is a page number, and pages 2n-1 and 2n sit on sheet n, so the label is
             // halved and rounded up; label 7 jumps to sheet 4.
-            myBook.CurrentSheetIndex = (int)Math.Ceiling(Convert.ToDouble(double.Parse((sender as Button).Content.ToString())/2));
+            myBook.CurrentSheetIndex = (int)Math.Ceiling(double.Parse((sender as Button).Content.ToString())/2);
             refreshPage();
         }
         private void Jump_100page(object sender, RoutedEventArgs e) {
@@ -548,9 +548,9 @@ namespace EasySign {
             // The handle from GetHbitmap belongs to the caller and has to be freed with
             // DeleteObject, declared at the end of this class.
             IntPtr ipBmp = bmp.GetHbitmap(); //GetHbitmap，得到图片的位图句柄
-            System.Windows.Media.Imaging.BitmapSource new1 = Imaging.CreateBitmapSourceFromHBitmap(ipBmp, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            System.Windows.Media.Imaging.BitmapSource screenShot = Imaging.CreateBitmapSourceFromHBitmap(ipBmp, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
             System.Windows.Controls.Image img = new System.Windows.Controls.Image();
-            img.Source = new1;
+            img.Source = screenShot;
             DeleteObject(ipBmp);//释放掉这个位图句柄【因为GDI编程的时候用的这个句柄】
             gg.Dispose();
             bmp.Dispose();
