@@ -41,7 +41,7 @@ namespace Editor
         }
         public System.Drawing.Color selectColor = System.Drawing.Color.Black;
         public string Cvtouch = "121";
-        public System.Drawing.Font font = new System.Drawing.Font("华文行楷", (float)88.00);
+        public System.Drawing.Font font = new System.Drawing.Font("华文行楷", 88f);
         public MainWindow()
         {
 
@@ -112,8 +112,8 @@ namespace Editor
                     // Casting each half to short keeps negative coordinates, which occur on
                     // monitors left of or above the primary one.
                     int val = unchecked((int)lParam.ToInt64());
-                    pt.X = (double)((short)(val & 0xFFFF));
-                    pt.Y = (double)((short)(val >> 16));
+                    pt.X = (short)(val & 0xFFFF);
+                    pt.Y = (short)(val >> 16);
                     // The hit test needs the point in window coordinates, so the screen point is
                     // converted before it is compared with the title bar area.
                     if(isOnTitleBar(this.PointFromScreen(pt)))
@@ -122,7 +122,7 @@ namespace Editor
                         // Returning HTCAPTION makes Windows treat the press as a caption drag, so
                         // the borderless window (WindowStyle None) can still be moved by its blue
                         // strip.
-                        return new System.IntPtr((int)2); //HTCAPTION,相当于移动标题栏              
+                        return new System.IntPtr(2); //HTCAPTION,相当于移动标题栏              
                     }
                     break;
             }
