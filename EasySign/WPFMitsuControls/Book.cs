@@ -259,6 +259,12 @@ namespace WPFMitsuControls
         {
             base.OnItemsChanged(e);
             ShowSheet();
+            // A page's number is its index, so every page carries it once the pages change,
+            // however its sheet is later reached (a turn, a jump, an export).
+            for (int sheet = 1; sheet <= Items.Count / 2; sheet++)
+            {
+                PageNum(sheet);
+            }
         }
 
         private void ShowSheet()
@@ -267,11 +273,6 @@ namespace WPFMitsuControls
             {
                 bool shown = i == 2 * currentSheetIndex - 1 || i == 2 * currentSheetIndex;
                 ((UIElement)Items[i]).Visibility = shown ? Visibility.Visible : Visibility.Collapsed;
-            }
-            // Every page carries its number, however it is reached (a turn, a jump, an export).
-            for (int sheet = 1; sheet <= Items.Count / 2; sheet++)
-            {
-                PageNum(sheet);
             }
         }
 
